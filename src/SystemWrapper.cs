@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SystemWrapper
+{
+    public static string GetDeviceUniqueIdentifier()
+    {
+        return SystemInfo.deviceUniqueIdentifier;
+    }
+}
