@@ -78,17 +78,20 @@ public class BowlingScoreCalculator:MonoBehaviour
 			//ラスト限定
 			if (frameNo == 10 && frame.second == 10 && frame.first == 10) {
 				text = "St";
-			} else if (frame.IsSpare ()) {
+			} else if (frame.IsSpare () && !frame.IsStrike ()) {
 				text = "Sp";
 			} else {
 				text = frame.second.ToString();
 			}
 		} else {
+			// The third ball faces a full rack after two strikes or a spare; after a strike and an
+			// open second ball it can only make a spare.
+			bool isFullRack = frame.second == 10 || (!frame.IsStrike () && frame.IsSpare ());
 			if (frame.third == 0) {
 				text = "0";
-			} else if (frame.third == 10) {
+			} else if (frame.third == 10 && isFullRack) {
 				text = "St";
-			} else if (frame.second + frame.third == 10) {
+			} else if (frame.second + frame.third == 10 && !isFullRack) {
 				text = "Sp";
 			} else {
 				text = frame.third.ToString ();

@@ -269,6 +269,7 @@ public class RankingScene : MonoBehaviour {
         playerData.Add(ParseColumnName.pinSum, 0);
         playerData.Add(ParseColumnName.collectionNum, 0);
         playerData.SaveAsync();
+        nameObject = playerData;
 
         yield return null;
     }
