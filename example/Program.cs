@@ -48,9 +48,6 @@ public static class Program
         }
     }
 
-    static T Find<T>(string name) where T : Component =>
-        PlayerLoop.AllObjects().Where(g => g.name == name && g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
-
     // On screen: the anchoredPositions summed up the RectTransform parents lie within the 800 x 1280 screen.
     static bool OnScreen(Transform t)
     {
@@ -61,7 +58,7 @@ public static class Program
 
     static void Tap(string name)
     {
-        var button = Find<Button>(name);
+        var button = GameObject.Find(name)?.GetComponent<Button>();
         if (button == null) Console.WriteLine($"no button {name} here");
         else if (!button.interactable) Console.WriteLine($"{name} is not interactable");
         else if (!OnScreen(button.transform)) Console.WriteLine($"{name} is off screen");
@@ -90,7 +87,7 @@ public static class Program
 
     static void Type(string name, string text)
     {
-        var field = Find<InputField>(name);
+        var field = GameObject.Find(name)?.GetComponent<InputField>();
         if (field == null) Console.WriteLine($"no input field {name} here");
         else field.text = text;
     }

@@ -11,7 +11,6 @@ using Xunit;
 // Each job through the program's own scenes and typed commands, then the score rules.
 public class GameTests
 {
-    static bool registered;
     static readonly string player = SystemWrapper.GetDeviceUniqueIdentifier();
 
     // A new player: nothing saved on the device or on the server.
@@ -24,8 +23,7 @@ public class GameTests
     // Loads a scene as the program does and returns what the commands print.
     static string Open(string scene, params string[] commands)
     {
-        if (!registered) Scenes.Register();
-        registered = true;
+        Scenes.Register();
         Application.LoadLevel(scene);
         PlayerLoop.Frame();
         return Run(commands);
