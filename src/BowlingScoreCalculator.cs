@@ -140,8 +140,9 @@ public class BowlingScoreCalculator:MonoBehaviour
 			}
 		} else if (frame.second==-1) {
 			frame.second = pinNum;
-			// A spare such as 6 + 4 stays unscored until the next ball fixes it at 10 + that ball.
-			if (frame.first + frame.second == 10) {
+			// A spare such as 6 + 4 stays unscored until the next ball fixes it at 10 + that ball; frame
+			// 10 after a strike waits for its third ball.
+			if (frame.first + frame.second == 10 || frame.IsStrike ()) {
 				//スペア is waiting coming ball
 			} else {
 				//フレームを確定させる

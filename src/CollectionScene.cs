@@ -36,11 +36,11 @@ public class CollectionScene : MonoBehaviour {
     {
 		DebugKey ();
         var levelData = Resources.Load("LevelData") as LevelData;
-        // List.Reverse changes the loaded asset's own list, not a copy.
-        levelData.levelList.Reverse();
+        // Enumerable.Reverse walks a reversed copy, so the loaded asset's own list keeps its order.
+        var levelList = Enumerable.Reverse(levelData.levelList);
         float radian = 0;
         
-        foreach (var level in levelData.levelList)
+        foreach (var level in levelList)
         {
             // The field startY itself moves, so items spiral down. With the defaults the first
             // sits at y 5.9, angle 0.5 rad, and the second at 5.8, 1.0 rad.

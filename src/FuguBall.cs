@@ -60,9 +60,8 @@ public class FuguBall : MonoBehaviour {
             
 		}
 			
-		// The check reads the velocity saved in the previous Update. Forward speed never stays
-		// under velocityCapMinZ, so flicks can't stop or reverse the ball.
-		if (visibleVelocity.z <velocityCapMinZ) {
+		// Forward speed never stays under velocityCapMinZ, so flicks can't stop or reverse the ball.
+		if (rigidBody.velocity.z <velocityCapMinZ) {
 			var v = rigidBody.velocity;
 			v.z = velocityCapMinZ;
 			rigidBody.velocity = v;

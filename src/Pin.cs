@@ -31,12 +31,10 @@ public class Pin : MonoBehaviour {
 
     public bool IsStand()
     {
-        // Standing means within 0.1 of the saved height with every local Euler angle near zero.
-        // Unity gives angles from 0 to 360, so a tiny tilt one way reads near 360 and counts as
-        // fallen.
+        // Standing means within 0.1 of the saved height and tilted less than 0.1 degrees either way.
         if (Mathf.Abs(transform.position.y - initialY) < 0.1f)
         {
-            if (Vector3.Magnitude(transform.localRotation.eulerAngles) < 0.1f)
+            if (Quaternion.Angle(transform.localRotation, Quaternion.identity) < 0.1f)
             {
                 return true;
             }

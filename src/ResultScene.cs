@@ -152,7 +152,7 @@ public class ResultScene : MonoBehaviour {
         playerData.Add(ParseColumnName.userName, randomName);
         playerData.Add(ParseColumnName.highScore, score);
         playerData.Add(ParseColumnName.pinSum, score);
-        playerData.Add(ParseColumnName.collectionNum, 1);
+        playerData.Add(ParseColumnName.collectionNum, GetCollectionNum());
         playerData.SaveAsync();
 
         yield return null;
@@ -261,8 +261,8 @@ public class ResultScene : MonoBehaviour {
         string shareText = "Score " + score + " #FUGUBOWL " + hpURL;
         UM_ShareUtility.TwitterShare(shareText, tex);
 
-        tex = null;
-
         Destroy(tex);
+
+        tex = null;
     }
 }

@@ -71,7 +71,10 @@ public class GameTests
         Assert.InRange(standing, 1, 9);
         Assert.Equal((10 - standing).ToString(), Texts("ScorePanel", "Ball1")[0]);
 
-        output = Open("Game", "wait 1", "tap Go", "flick 400 0", "wait 2.5", "tap Next", "wait 1");
+        // A pin tilted a hair the negative way still stands.
+        Open("Game", "wait 1");
+        GameObject.Find("Pin").transform.rotation = Quaternion.Euler(-0.05f, 0, 0);
+        output = Run("tap Go", "flick 400 0", "wait 2.5", "tap Next", "wait 1");
         Assert.Contains("[animator] GutterRight GutterStart", output);
         Assert.Equal("0", Texts("ScorePanel", "Ball1")[0]);
     }
