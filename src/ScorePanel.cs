@@ -11,15 +11,15 @@ public class ScorePanel : MonoBehaviour {
     public void SetPinText(int frameNo, int throwNo, string text)
     {
         // インデックス
-        int ope;
+        int index;
 
         // フレーム数が1~9のとき
         if (frameNo != 10)
-            ope = 2 * (frameNo - 1) + (throwNo - 1);
+            index = 2 * (frameNo - 1) + (throwNo - 1);
         else
-            ope = 17 + throwNo;
+            index = 17 + throwNo;
             
-        pinTextList[ope].text = text;
+        pinTextList[index].text = text;
     }
 
     public void SetScoreText(int frameNo, string text)
@@ -43,11 +43,11 @@ public class ScorePanel : MonoBehaviour {
         if (frame < 1) return;
         if (frame > 10) return;
 
-        int ope = frame - 1;
+        int index = frame - 1;
 
         foreach (var m in frameNumberList)
             m.enabled = false;
 
-        frameNumberList[ope].enabled = true;
+        frameNumberList[index].enabled = true;
     }
 }
