@@ -224,7 +224,7 @@ public class RankingScene : MonoBehaviour {
             foreach (var obj in list)
             {
                 // ユーザ名を取得
-                string name = obj.Get<string>("userName");
+                string name = obj.Get<string>(ParseColumnName.userName);
                 float value = obj.Get<float>(orderByColumnName);
 
                 // UIにスコア情報を配置
@@ -303,7 +303,7 @@ public class RankingScene : MonoBehaviour {
             nameObject = queryTask.Result;
 
             // UIへ反映
-            userName.text = nameObject.Get<string>("userName");
+            userName.text = nameObject.Get<string>(ParseColumnName.userName);
             highScore.title.text += " " + nameObject.Get<float>(ParseColumnName.highScore);
             pinSum.title.text += " " + nameObject.Get<float>(ParseColumnName.pinSum);
             collectionNum.title.text += " " + nameObject.Get<float>(ParseColumnName.collectionNum);
