@@ -21,7 +21,7 @@ public class RankingItem : MonoBehaviour {
         nameText.text = name;
     }
 
-    public void SetVaule(float value)
+    public void SetValue(float value)
     {
         valueText.text = value.ToString();
     }

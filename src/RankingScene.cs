@@ -235,7 +235,7 @@ public class RankingScene : MonoBehaviour {
                 var itemComponent = newItem.GetComponent<RankingItem>();
                 itemComponent.Initialize();
                 itemComponent.SetName(name);
-                itemComponent.SetVaule(value);
+                itemComponent.SetValue(value);
                 if (isColorGray)
                     itemComponent.SetColor(new Color(0.9f, 0.9f, 0.9f));
 
