@@ -41,9 +41,9 @@ public class BowlingScoreCalculator:MonoBehaviour
 	public string GetScoreText (int frameId)
 	{
 		//なんか探す
-		var query = frameList.Find (n => n.id == frameId);
+		var frame = frameList.Find (n => n.id == frameId);
 		//確定しているなら
-		if (query.isScoreFixed) {
+		if (frame.isScoreFixed) {
 			
 			// The total covers frames 1 to frameId. For example, frames scored 20, 13 and 3 give
 			// "36" for frame 3.
